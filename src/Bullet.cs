@@ -111,13 +111,13 @@ public class Bullet : MonoBehaviour
 					collision.GetComponent<Bullet>().ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
 				}
 				collision.GetComponent<BoxCollider2D>().enabled = false;
-				if(tank.typeControl == TankController.Player)
+				if(tank.typeControl == Player.TypeControl.Player)
 					SoundController.Instance.PlayBrickHit();
 				break;
 			case "Cell":
 				collision.GetComponent<CellMap>().DestroyCell(tank.TypeBullet, direct);
 				ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
-				if(tank.typeControl == TankController.Player)
+				if(tank.typeControl == Player.TypeControl.Player)
 				{
 					if(collision.GetComponent<CellMap>().CellType == Map.CellMapType.STONE)
 						SoundController.Instance.PlayStoneHit();
@@ -139,7 +139,7 @@ public class Bullet : MonoBehaviour
                     // presumably shows its own effect.
                     GetComponent<SpriteRenderer>().enabled = false;
                     ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
-                    if (tank.typeControl == TankController.Player) 
+                    if (tank.typeControl == Player.TypeControl.Player) 
 					{
 						SoundController.Instance.PlayExplosionN();
 					}
@@ -169,7 +169,7 @@ public class Bullet : MonoBehaviour
 			case "Border":
 				DelayStopBullet();
 				ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
-				if(tank.typeControl == TankController.Player)SoundController.Instance.PlayStoneHit();
+				if(tank.typeControl == Player.TypeControl.Player)SoundController.Instance.PlayStoneHit();
 				break;
 			case "Item":
 				// Items are ignored, and the shot keeps flying with no fire reset.

@@ -406,14 +406,15 @@ public class Map : MonoBehaviour
             {
                 if (isStone)
                 {
-                    // Each wall cell is found through its pooled object's world position, so that
-                    // position must match the grid cell it was shown at.
-                    ChangeCellType(brickUseless[i].transform.position, CellMapType.STONE_USELESS);
+                    // Each wall cell is found through its pooled object's world position, which
+                    // ShowCell centred by (+0.5, -0.5); undoing that, as CellMap.DestroyCell does,
+                    // gives back the grid cell.
+                    ChangeCellType(brickUseless[i].transform.position + new Vector3(-.5f, .5f, 0), CellMapType.STONE_USELESS);
                     brickUseless[i].GetComponent<CellMap>().ShowCell(CellMapType.STONE_USELESS, this, brickUseless[i].transform.position, true);
                 }
                 else
                 {
-                    ChangeCellType(brickUseless[i].transform.position, CellMapType.BRICK_USELESS);
+                    ChangeCellType(brickUseless[i].transform.position + new Vector3(-.5f, .5f, 0), CellMapType.BRICK_USELESS);
                     brickUseless[i].GetComponent<CellMap>().ShowCell(CellMapType.BRICK_USELESS, this, brickUseless[i].transform.position, true);
                 }
             }

@@ -739,7 +739,7 @@ public class Mover : MonoBehaviour
         return new Vector3(x, y);
     }
 
-    private Vector2 ConvertDir(Direct dir)
+    public Vector2 ConvertDir(Direct dir)
     {
         Vector2 tmp = Vector2.up;
 
