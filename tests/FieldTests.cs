@@ -5,7 +5,8 @@ using CellType = Map.CellMapType;
 /// <summary>
 /// The field: driving (J3), shooting walls (J4), the base wall (J7) and the map rules they rest on.
 /// Stage 1 has the player at (10, 1), brick at cells 9-10 of row 5, stone above at row 8, mud at
-/// cells 7-8 and water at cell 4 of rows 1-2, and the base's ring from cell 11 to 14.
+/// cells 7-8 and water at cell 4 of rows 1-2, and the base's ring from cell 11 to 14, with stone
+/// above it and on its right.
 /// </summary>
 public class FieldTests
 {
@@ -138,14 +139,14 @@ public class FieldTests
         Cell(11, 3).DestroyCell(Bullet.TypeBullet.BRICK, Mover.Direct.MoveLeft);
         Cell(9, 8).DestroyCell(Bullet.TypeBullet.BRICK, Mover.Direct.MoveUp);
         Assert.Equal("..##....]_......##..##..", s.Row(5));
-        Assert.Equal("..##......[###......##..", s.Row(3));
+        Assert.Equal("..##......[###@.....##..", s.Row(3));
         Assert.Equal("..##....@@......~~~~....", s.Row(8));
         Cell(9, 5).DestroyCell(Bullet.TypeBullet.BRICK, Mover.Direct.MoveUp);
         Cell(11, 3).DestroyCell(Bullet.TypeBullet.BRICK, Mover.Direct.MoveUp);
         Cell(9, 8).DestroyCell(Bullet.TypeBullet.STONE, Mover.Direct.MoveUp);
         Cell(12, 3).DestroyCell(Bullet.TypeBullet.STONE, Mover.Direct.MoveUp);
         Assert.Equal("..##....._......##..##..", s.Row(5));
-        Assert.Equal("..##........##......##..", s.Row(3));
+        Assert.Equal("..##........##@.....##..", s.Row(3));
         Assert.Equal("..##.....@......~~~~....", s.Row(8));
         Assert.Equal(CellType.ROAD, s.Map.GetCellMapType(new Vector2(9, 5)));
         Assert.Equal(CellType.BRICK, s.Map.GetCellMapType(new Vector2(10, 5)));

@@ -48,7 +48,7 @@ public class ScreensTests
         s.Printed();
         s.Run("tap PanelMenu.OnNewGame", "tap PanelSelectMap.OnSelectMap 2", "wait 150");
         string screen = s.Screen();
-        Assert.Contains("........^^#BB#..........\nenemy icons: 20\nLives: 3\nStage: 2\nbtnPause: Pause\n", screen);
+        Assert.Contains("........^^#BB#@.........\nenemy icons: 20\nLives: 3\nStage: 2\nbtnPause: Pause\n", screen);
         Assert.StartsWith("....................", screen);
         Assert.Contains("banner: hidden", s.Printed());
         Assert.True(Commands.Find<ETCJoystick>().gameObject.activeInHierarchy);

@@ -143,18 +143,19 @@ public class TankTests
     public void AShotOnTheBaseDestroysItAndLosesTheStage()
     {
         Session s = new Session(1, enemies: false);
-        Tank enemy = s.Enemy(13, 5, Mover.Direct.IdleDown);
+        s.Run("stick 0 1 60", "wait 20");
+        Tank enemy = s.Enemy(8, 1, Mover.Direct.IdleRight);
         for (int shot = 0; shot < 3; shot++)
         {
             enemy.Fire();
             s.Run("wait 20");
         }
-        Assert.Equal("#XX#", s.Row(1).Substring(10, 4));
+        Assert.Equal(".XX#", s.Row(1).Substring(10, 4));
         string printed = s.Printed();
         Assert.Contains("sound: BossDie", printed);
         Assert.Contains("sound: GameOver", printed);
         Assert.Contains("imgGameOver: GAME OVER", s.Screen());
-        s.Run("wait 200");
+        s.Run("wait 240");
         string end = s.Screen();
         Assert.Contains("btnReplay: Replay", end);
         Assert.DoesNotContain("btnNext", end);
