@@ -34,7 +34,7 @@ public class TankTests
         s.Run("wait 72");
         Assert.Equal(2, Shots().Length);
         s.Run("wait 60");
-        Assert.Equal(1, enemy.Heath + other.Heath - 1);
+        Assert.True(enemy.Heath == 1 && other.Heath == 1);
         Assert.True(other.canFire && enemy.canFire);
     }
 

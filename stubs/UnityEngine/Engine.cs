@@ -22,7 +22,7 @@ namespace UnityEngine
         public static TextWriter Output = Console.Out;
 
         internal static List<GameObject> objects = new List<GameObject>();
-        internal static double time;
+        private static double time;
         private static int frameCount;
         private static List<Coroutine> coroutines = new List<Coroutine>();
         private static List<Invocation> invocations = new List<Invocation>();

@@ -8,11 +8,6 @@ namespace UnityEngine
         /// </summary>
         public static float deltaTime { get; internal set; }
 
-        public static float time
-        {
-            get { return (float)Engine.time; }
-        }
-
-        public static float timeScale { get; set; }
+        public static float timeScale { get; set; } = 1f;
     }
 }

@@ -22,11 +22,6 @@ namespace UnityEngine
             get { return parentTransform; }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
         /// <summary>
         /// Keeps the world position; moving under an inactive parent deactivates, and the reverse
         /// activates.
