@@ -82,7 +82,6 @@ public class TankManager : MonoBehaviour
         totalTankDie = 0;
         numEnemySpawned = 0;
         kills = new int[4];
-        isFrezze = false;
         SpawnPlayer();
         InvokeRepeating("SpawnEnemy", 1f, timeSpawnEnemy);
     }
