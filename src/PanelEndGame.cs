@@ -172,7 +172,6 @@ public class PanelEndGame : MonoBehaviour {
         if (pointTank4 >= count4 * 400)
         {
             CancelInvoke("CountPointTank4");
-            CancelInvoke("CountPointTank4");
             Num4.text = string.Empty + count4;
             Point4.text = string.Empty + count4 * 400;
             // Total is the number of tanks, not points. Both point labels show totalScore as
