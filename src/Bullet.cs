@@ -101,7 +101,8 @@ public class Bullet : MonoBehaviour
 					return;
 
 				// Only one of the two shots, chosen at random, shows the blast, and the other
-				// shot's collider is turned off so the pair is handled once.
+				// shot's collider is turned off so the pair is handled once: that shot is stopped,
+				// hidden and gives its tank the fire back here.
 				if(Random.Range(0, 2) == 0)
 				{
 					ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
@@ -111,6 +112,11 @@ public class Bullet : MonoBehaviour
 					collision.GetComponent<Bullet>().ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
 				}
 				collision.GetComponent<BoxCollider2D>().enabled = false;
+				Bullet other = collision.GetComponent<Bullet>();
+				other.tank.canFire = true;
+				other.tank.CountHitGreet--;
+				other.Invoke("DelayStopBullet", .02f);
+				other.Invoke("HideBullet", .1f);
 				if(tank.typeControl == Player.TypeControl.Player)
 					SoundController.Instance.PlayBrickHit();
 				break;

@@ -105,9 +105,9 @@ public class Map : MonoBehaviour
         brickUseless.Clear();
         // Rows are walked from the highest index down. pos.Set(j, i) puts the inner index in x, so
         // the grid is read as map[j, i].
-        for (int i = width - 1; i >= 0; i--)
+        for (int i = heigh - 1; i >= 0; i--)
         {
-            for (int j = 0; j < heigh; j++)
+            for (int j = 0; j < width; j++)
             {
                 pos.Set(j, i);
                 GameObject o = poolsManager.CellMapPool.Obtain();
@@ -381,13 +381,13 @@ public class Map : MonoBehaviour
     }
 
     /// <summary>
-    /// BRICK_USELESS blocks movement, but STONE_USELESS and the directional brick kinds do not.
+    /// BRICK_USELESS and STONE_USELESS block movement, but the directional brick kinds do not.
     /// </summary>
     bool IsCanMove(CellMapType mapType)
     {
         if (mapType == CellMapType.BRICK || mapType == CellMapType.STONE ||
             mapType == CellMapType.WATER_CANT_MOVE || mapType == CellMapType.WATER_CAN_MOVE ||
-            mapType == CellMapType.BRICK_USELESS)
+            mapType == CellMapType.BRICK_USELESS || mapType == CellMapType.STONE_USELESS)
         {
             return false;
         }

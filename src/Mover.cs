@@ -118,9 +118,11 @@ public class Mover : MonoBehaviour
         }
 
         // The joystick only starts or continues a move when no other tank or Phoenix blocks the
-        // facing direction, per CheckCurrDir.
+        // direction it asks for (the axis Move picks), per CheckCurrDir.
+        float stickX = ETCInput.GetAxis(Horizontal), stickY = ETCInput.GetAxis(Vertical);
+        Vector2 askedDir = CompareXY(stickX, stickY) ? (stickX > 0 ? Vector2.right : Vector2.left) : (stickY > 0 ? Vector2.up : Vector2.down);
         if ((ETCInput.GetAxis(Vertical) != 0 || ETCInput.GetAxis(Horizontal) != 0)
-            && typeControl == Player.TypeControl.Player && CheckCurrDir(ConvertDir(moveDirect)))
+            && typeControl == Player.TypeControl.Player && CheckCurrDir(askedDir))
         {
             isIdie = false;
             // A new coroutine is started every frame the stick is held; each one either begins a

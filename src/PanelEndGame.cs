@@ -117,7 +117,7 @@ public class PanelEndGame : MonoBehaviour {
             CancelInvoke("CountPointTank1");
             Num1.text = string.Empty + count1;
             Point1.text = string.Empty + count1*100;
-            SwitchCount(countIndex++);
+            SwitchCount(++countIndex);
         }
         else
         {
@@ -140,7 +140,7 @@ public class PanelEndGame : MonoBehaviour {
             CancelInvoke("CountPointTank2");
             Num2.text = string.Empty + count2;
             Point2.text = string.Empty + count2 * 200;
-            SwitchCount(countIndex++);
+            SwitchCount(++countIndex);
         }
         else
         {
@@ -157,7 +157,7 @@ public class PanelEndGame : MonoBehaviour {
             CancelInvoke("CountPointTank3");
             Num3.text = string.Empty + count3;
             Point3.text = string.Empty + count3 * 300;
-            SwitchCount(countIndex++);
+            SwitchCount(++countIndex);
         }
         else
         {

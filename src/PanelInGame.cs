@@ -27,6 +27,11 @@ public class PanelInGame : MonoBehaviour
         GameState.StateChangedListeners += OnStateChange;
     }
 
+    void OnDestroy()
+    {
+        GameState.StateChangedListeners -= OnStateChange;
+    }
+
     void OnEnable()
     {
         Tank.OnBotDie += UpdateListBot;
@@ -44,6 +49,8 @@ public class PanelInGame : MonoBehaviour
 
     void OnDisable()
     {
+        Tank.OnBotDie -= UpdateListBot;
+        Player.OnChangeLife -= UpdateNumLife;
         if (joyStick != null)
         {
             joyStick.SetActive(false);

@@ -15,6 +15,11 @@ public class PanelMenu : MonoBehaviour {
 		}
     }
 
+    void OnDisable()
+    {
+        Settings.SoundChangedListeners -= Settings_SoundChangedListeners;
+    }
+
     private void Settings_SoundChangedListeners(bool enabled)
     {
         toggSound.Toggle= enabled;

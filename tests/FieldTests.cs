@@ -38,6 +38,8 @@ public class FieldTests
         s.Enemy(6, 4, Mover.Direct.IdleDown);
         s.Run("stick 0 1 60", "wait 20");
         Assert.Equal(At(6, 2), player.transform.position); // another tank
+        s.Run("stick 1 0 1", "wait 40");
+        Assert.Equal(At(7, 2), player.transform.position); // turning away from it
     }
 
     [Fact]
@@ -94,14 +96,14 @@ public class FieldTests
         Assert.False(map.CheckMove(Mover.Direct.MoveRight, new Vector2(24, 11), out isMud));
         Assert.True(map.CheckMove(Mover.Direct.MoveRight, new Vector2(23, 11), out isMud));
         foreach (CellType type in new[] { CellType.BRICK, CellType.STONE, CellType.WATER_CAN_MOVE,
-                                          CellType.WATER_CANT_MOVE, CellType.BRICK_USELESS })
+                                          CellType.WATER_CANT_MOVE, CellType.BRICK_USELESS, CellType.STONE_USELESS })
         {
             map.ChangeCellType(new Vector2(11, 7), type);
             Assert.False(map.CheckMove(Mover.Direct.MoveUp, new Vector2(12, 5), out isMud));
             Assert.False(map.CheckMove(Mover.Direct.MoveUp, new Vector2(11, 5), out isMud));
             Assert.True(map.CheckMove(Mover.Direct.MoveUp, new Vector2(13, 5), out isMud));
         }
-        foreach (CellType type in new[] { CellType.HIDE, CellType.BRICK_UP, CellType.STONE_USELESS, CellType.MUD })
+        foreach (CellType type in new[] { CellType.HIDE, CellType.BRICK_UP, CellType.MUD })
         {
             map.ChangeCellType(new Vector2(11, 7), type);
             Assert.True(map.CheckMove(Mover.Direct.MoveUp, new Vector2(12, 5), out isMud));
@@ -123,6 +125,11 @@ public class FieldTests
             map.Data[3, 3] = code;
             Assert.Equal(code < 0 ? CellType.ROAD1 : byCode[code], map.GetCellMapType(new Vector2(3, 3)));
         }
+        int[,] wide = new int[26, 20];
+        wide[25, 19] = 9;
+        Commands.Find<MapManager>().ClearMap();
+        map.InitMap(wide, 26, 20, map.Team1Position, map.Team2Position, new PositionData(new Vector2(12, 2)));
+        Assert.Equal(At(25.5f, 18.5f), Assert.Single(Object.FindObjectsOfType<CellMap>()).transform.position);
     }
 
     [Fact]

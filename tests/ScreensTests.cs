@@ -52,6 +52,12 @@ public class ScreensTests
         Assert.StartsWith("....................", screen);
         Assert.Contains("banner: hidden", s.Printed());
         Assert.True(Commands.Find<ETCJoystick>().gameObject.activeInHierarchy);
+        s.Run("tap PanelInGame.OnPause", "tap PanelPause.OnMenu", "tap PanelSelectMap.OnSelectMap 1");
+        foreach (FieldInfo handlers in new[] { typeof(Tank).GetField("OnBotDie", BindingFlags.Static | BindingFlags.NonPublic),
+                                               typeof(Player).GetField("OnChangeLife", BindingFlags.Static | BindingFlags.NonPublic) })
+        {
+            Assert.Single(((System.Delegate)handlers.GetValue(null)).GetInvocationList()); // the HUD's, once
+        }
     }
 
     [Fact]

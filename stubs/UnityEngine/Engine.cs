@@ -456,12 +456,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sends OnTriggerEnter2D to the scripts of one side, unless that side's object or the other
-        /// side's collider was turned off meanwhile.
+        /// Sends OnTriggerEnter2D to the scripts of one side, unless either side's collider or that
+        /// side's object was turned off meanwhile.
         /// </summary>
         private static void Touch(BoxCollider2D self, BoxCollider2D other)
         {
-            if (!other.enabled || !self.gameObject.activeInHierarchy || !other.gameObject.activeInHierarchy)
+            if (!self.enabled || !other.enabled || !self.gameObject.activeInHierarchy || !other.gameObject.activeInHierarchy)
             {
                 return;
             }
