@@ -121,7 +121,7 @@ public class Mover : MonoBehaviour
         // direction it asks for (the axis Move picks), per CheckCurrDir.
         float stickX = ETCInput.GetAxis(Horizontal), stickY = ETCInput.GetAxis(Vertical);
         Vector2 askedDir = CompareXY(stickX, stickY) ? (stickX > 0 ? Vector2.right : Vector2.left) : (stickY > 0 ? Vector2.up : Vector2.down);
-        if ((ETCInput.GetAxis(Vertical) != 0 || ETCInput.GetAxis(Horizontal) != 0)
+        if ((stickY != 0 || stickX != 0)
             && typeControl == Player.TypeControl.Player && CheckCurrDir(askedDir))
         {
             isIdie = false;
