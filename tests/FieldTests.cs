@@ -3,7 +3,7 @@ using Xunit;
 using CellType = Map.CellMapType;
 
 /// <summary>
-/// The field: driving (J3), shooting walls (J4), the base wall (J7) and the map rules they rest on.
+/// The field: driving, shooting walls, the base wall and the map rules they rest on.
 /// Stage 1 has the player at (10, 1), brick at cells 9-10 of row 5, stone above at row 8, mud at
 /// cells 7-8 and water at cell 4 of rows 1-2, and the base's ring from cell 11 to 14, with stone
 /// above it and on its right.

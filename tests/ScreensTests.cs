@@ -5,8 +5,7 @@ using Xunit;
 using Kind = TankManager.TankType;
 
 /// <summary>
-/// The screens and the game's flow: menu (J1), new game (J2), end screen (J10), pause (J11) and
-/// sound (J12).
+/// The screens and the game's flow: menu, new game, end screen, pause and sound.
 /// </summary>
 public class ScreensTests
 {

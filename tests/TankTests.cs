@@ -5,8 +5,8 @@ using HP = TankManager.TankHPType;
 using Kind = TankManager.TankType;
 
 /// <summary>
-/// Tanks: shots between tanks (J4), enemies (J5), hits and lives (J6), items (J7), the base (J8),
-/// the win (J9) and the rules they rest on. Rows 6 and 7 of stage 1 are open from edge to edge.
+/// Tanks: shots between tanks, enemies, hits and lives, items, the base, the win and the rules
+/// they rest on. Rows 6 and 7 of stage 1 are open from edge to edge.
 /// </summary>
 public class TankTests
 {
