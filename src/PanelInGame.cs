@@ -67,7 +67,7 @@ public class PanelInGame : MonoBehaviour
         
         // Icons are hidden from the end of listEnemy; with TotalTankDie = 1 this hides child 19.
         // GetChild throws if the index is outside the child count.
-        listEnemy.GetChild(20- tankManager.TotalTankDie).gameObject.SetActive(false);
+        listEnemy.GetChild(TankManager.TOTAL_ENEMY - tankManager.TotalTankDie).gameObject.SetActive(false);
     }
     public void Setup(int LifeOfPlayer, int NumStage)
     {
