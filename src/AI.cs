@@ -374,14 +374,14 @@ public class AI : MonoBehaviour
         return true;
     }
 
-    private UnityEngine.Vector2 ConvertDirToVector(Mover.Direct dir) {
+    private Vector2 ConvertDirToVector(Mover.Direct dir) {
         switch (dir) {
-            case Mover.Direct.MoveUp:		return UnityEngine.Vector2.up;
-            case Mover.Direct.MoveDown:		return UnityEngine.Vector2.down;
-            case Mover.Direct.MoveRight:	return UnityEngine.Vector2.right;
-            case Mover.Direct.MoveLeft:		return UnityEngine.Vector2.left;
+            case Mover.Direct.MoveUp:		return Vector2.up;
+            case Mover.Direct.MoveDown:		return Vector2.down;
+            case Mover.Direct.MoveRight:	return Vector2.right;
+            case Mover.Direct.MoveLeft:		return Vector2.left;
         }
         // Fallback for values not listed above.
-        return UnityEngine.Vector2.up;
+        return Vector2.up;
     }
 }

@@ -64,19 +64,19 @@ public class Bullet : MonoBehaviour
 		{
 			case Mover.Direct.MoveUp:
 				gameObject.GetComponent<SpriteRenderer>().sprite = spritesBullet[0];
-	            rb2D.velocity = UnityEngine.Vector2.up * speed;
+	            rb2D.velocity = Vector2.up * speed;
 				break;
 			case Mover.Direct.MoveDown:
 				gameObject.GetComponent<SpriteRenderer>().sprite = spritesBullet[1];
-	            rb2D.velocity = UnityEngine.Vector2.down * speed;
+	            rb2D.velocity = Vector2.down * speed;
 				break;
 			case Mover.Direct.MoveRight:
 				gameObject.GetComponent<SpriteRenderer>().sprite = spritesBullet[2];
-	            rb2D.velocity = UnityEngine.Vector2.right * speed;
+	            rb2D.velocity = Vector2.right * speed;
 				break;
 			case Mover.Direct.MoveLeft:
 				gameObject.GetComponent<SpriteRenderer>().sprite = spritesBullet[3];
-    	        rb2D.velocity = UnityEngine.Vector2.left * speed;
+    	        rb2D.velocity = Vector2.left * speed;
 				break;
 		}
 

@@ -58,7 +58,7 @@ public class CellMap : MonoBehaviour
                 GetComponent<SpriteRenderer>().sprite = spriteCell[9];
                 break;
             case Map.CellMapType.WATER_CANT_MOVE:
-                GetComponent<SpriteRenderer>().sprite = spriteCell[8]; ;
+                GetComponent<SpriteRenderer>().sprite = spriteCell[8];
                 break;
             case Map.CellMapType.MUD:
                 GetComponent<SpriteRenderer>().sprite = spriteCell[7];

@@ -45,7 +45,7 @@ public class PanelMenu : MonoBehaviour {
     public void ButtonSound()
     {
         // Flips the setting and sets the toggle directly as well as through the listener.
-        Settings.Instance.SoundEnabled = Settings.Instance.SoundEnabled ? false : true;
+        Settings.Instance.SoundEnabled = !Settings.Instance.SoundEnabled;
         toggSound.Toggle = Settings.Instance.SoundEnabled;
         SoundController.Instance.Click();
     }
