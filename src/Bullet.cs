@@ -138,8 +138,8 @@ public class Bullet : MonoBehaviour
 				if(collision.gameObject.GetComponent<Tank>().currTeam == Team)
 					return;
                 
-				collision.gameObject.GetComponent<Tank>().DiscountHeath(tank.Damage);
-                if (collision.gameObject.GetComponent<Tank>().Heath > 0)
+				collision.gameObject.GetComponent<Tank>().DiscountHealth(tank.Damage);
+                if (collision.gameObject.GetComponent<Tank>().Health > 0)
                 {
                     // The sprite is hidden only while the target survives. A killed target
                     // presumably shows its own effect.
@@ -155,8 +155,8 @@ public class Bullet : MonoBehaviour
 				if(collision.gameObject.GetComponent<Tank>().currTeam == Team)
 					return;
 
-				collision.gameObject.GetComponent<Tank>().DiscountHeath(tank.Damage);
-				if (collision.gameObject.GetComponent<Tank>().Heath > 0)
+				collision.gameObject.GetComponent<Tank>().DiscountHealth(tank.Damage);
+				if (collision.gameObject.GetComponent<Tank>().Health > 0)
                 {
                     ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
 					SoundController.Instance.PlayShieldHit();

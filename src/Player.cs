@@ -27,7 +27,7 @@ public class Player : MonoBehaviour
     private float speed;
     private float fireSpeed;
     private int damage;
-    private int heath;
+    private int health;
     private float bulletSpeed;
     /// <summary>
     /// Static, so one life count is shared by every Player instance.
@@ -68,7 +68,7 @@ public class Player : MonoBehaviour
                     fireSpeed = 0.5f;
                     damage = 1;
                     typeBullet = Bullet.TypeBullet.BRICK;
-                    heath = 1;
+                    health = 1;
                     break;
                 case TankManager.TankType.FastTank:
                     speed = 8f;
@@ -76,7 +76,7 @@ public class Player : MonoBehaviour
                     fireSpeed = 0.5f;
                     damage = 1;
                     typeBullet = Bullet.TypeBullet.BRICK;
-                    heath = 1;
+                    health = 1;
                     break;
                 case TankManager.TankType.PowerTank:
                     speed = 6f;
@@ -84,7 +84,7 @@ public class Player : MonoBehaviour
                     fireSpeed = 0.3f;
                     damage = 1;
                     typeBullet = Bullet.TypeBullet.BRICK;
-                    heath = 1;
+                    health = 1;
                     break;
                 case TankManager.TankType.ArmorTank:
                     speed = 6f;
@@ -92,7 +92,7 @@ public class Player : MonoBehaviour
                     fireSpeed = 0.3f;
                     damage = 1;
                     typeBullet = Bullet.TypeBullet.STONE;
-                    heath = 1;
+                    health = 1;
                     break;
             }
         }
@@ -101,16 +101,16 @@ public class Player : MonoBehaviour
             switch (currTankType)
             {
                 case TankManager.TankHPType.TankW:
-                    heath = 1;
+                    health = 1;
                     break;
                 case TankManager.TankHPType.TankG:
-                    heath = 1;
+                    health = 1;
                     break;
                 case TankManager.TankHPType.TankY:
-                    heath = 1;
+                    health = 1;
                     break;
                 case TankManager.TankHPType.TankR:
-                    heath = 4;
+                    health = 4;
                     break;
             }
 
@@ -152,7 +152,7 @@ public class Player : MonoBehaviour
     /// A shield absorbs the whole hit and keeps the item. Otherwise health is reduced with no lower
     /// bound, and the first hit drops the item.
     /// </summary>
-    public virtual void DiscountHeath(int heath)
+    public virtual void DiscountHealth(int health)
     {
         if (isShield)
         {
@@ -160,7 +160,7 @@ public class Player : MonoBehaviour
             return;
         }
 
-        this.heath -= heath;
+        this.health -= health;
 
         if (isItem)
         {
@@ -189,10 +189,10 @@ public class Player : MonoBehaviour
         set { bulletSpeed = value; }
     }
 
-    public int Heath
+    public int Health
     {
-        get { return heath; }
-        set { heath = value; }
+        get { return health; }
+        set { health = value; }
     }
 
     public float Speed

@@ -111,10 +111,10 @@ public class Tank : Player
     /// health left (4 R, 3 Y, 2 G, 1 W, in TankHPType order) with its clips rebuilt; at 0 the tank
     /// dies.
     /// </summary>
-    public override void DiscountHeath(int heath)
+    public override void DiscountHealth(int health)
     {
         bool isCarrier = HaveItem;
-        base.DiscountHeath(heath);
+        base.DiscountHealth(health);
         if (IsShield)
         {
             return;
@@ -123,9 +123,9 @@ public class Tank : Player
         {
             tankManager.DropItem(transform.position);
         }
-        if (Heath > 0)
+        if (Health > 0)
         {
-            currTankType = (TankManager.TankHPType)(Heath - 1);
+            currTankType = (TankManager.TankHPType)(Health - 1);
             mover.InitAnimTank(currTankType, currTankLevel);
             return;
         }

@@ -14,7 +14,7 @@ public class ScreensTests
         foreach (Kind kind in kinds)
         {
             Tank enemy = s.Enemy(6, 6, Mover.Direct.IdleDown, kind);
-            enemy.DiscountHeath(enemy.Heath);
+            enemy.DiscountHealth(enemy.Health);
         }
     }
 

@@ -34,7 +34,7 @@ public class TankTests
         s.Run("wait 72");
         Assert.Equal(2, Shots().Length);
         s.Run("wait 60");
-        Assert.True(enemy.Heath == 1 && other.Heath == 1);
+        Assert.True(enemy.Health == 1 && other.Health == 1);
         Assert.True(other.canFire && enemy.canFire);
     }
 
@@ -172,9 +172,9 @@ public class TankTests
             s.Run("wait 1");
             foreach (Tank enemy in Object.FindObjectsOfType<Tank>())
             {
-                if (enemy.typeControl == Player.TypeControl.AI && enemy.Heath > 0)
+                if (enemy.typeControl == Player.TypeControl.AI && enemy.Health > 0)
                 {
-                    enemy.DiscountHeath(enemy.Heath);
+                    enemy.DiscountHealth(enemy.Health);
                 }
             }
         }
@@ -201,7 +201,7 @@ public class TankTests
                         new[] { tank.Speed, tank.BulletSpeed, tank.FireSpeed });
                     bool stone = team == TankManager.Team.Team1 && level == 3;
                     Assert.Equal(stone ? Bullet.TypeBullet.STONE : Bullet.TypeBullet.BRICK, tank.TypeBullet);
-                    Assert.Equal(team == TankManager.Team.Team2 && colour == HP.TankR ? 4 : 1, tank.Heath);
+                    Assert.Equal(team == TankManager.Team.Team2 && colour == HP.TankR ? 4 : 1, tank.Health);
                     Assert.Equal("Remote", tank.tag);
                 }
             }
@@ -216,11 +216,11 @@ public class TankTests
         Assert.Contains("II", s.Row(6));
         s.Printed();
         carrier.IsShield = true;
-        carrier.DiscountHeath(1);
-        Assert.True(carrier.HaveItem && carrier.Heath == 4);
+        carrier.DiscountHealth(1);
+        Assert.True(carrier.HaveItem && carrier.Health == 4);
         Assert.Empty(Object.FindObjectsOfType<Item>());
         carrier.IsShield = false;
-        carrier.DiscountHeath(1);
+        carrier.DiscountHealth(1);
         Assert.Equal("sound: ShieldHit\nsound: ShowItem\n", s.Printed());
         Assert.False(carrier.HaveItem);
         Assert.Equal(HP.TankY, carrier.currTankType);
