@@ -44,7 +44,7 @@ public class Mover : MonoBehaviour
     #endregion    
 
     private float axisX, axisY;
-    private bool isFrezze;
+    private bool isFreeze;
     private bool isMud;
     private bool isSoundMoving;
 
@@ -83,7 +83,7 @@ public class Mover : MonoBehaviour
     /// </summary>
     private void LateUpdate()
     {       
-        if (isFrezze || GameState.Instance.State == GameState.States.Paused)
+        if (isFreeze || GameState.Instance.State == GameState.States.Paused)
         {
             return;
         }
@@ -832,10 +832,10 @@ public class Mover : MonoBehaviour
         }
     }
 
-    public bool IsFrezze
+    public bool IsFreeze
     {
-        get { return isFrezze; }
-        set { isFrezze = value; }
+        get { return isFreeze; }
+        set { isFreeze = value; }
     }
 
     #endregion   

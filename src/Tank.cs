@@ -61,7 +61,7 @@ public class Tank : Player
                 Fire();
             }
         }
-        else if (!mover.IsFrezze)
+        else if (!mover.IsFreeze)
         {
             timeFire += Time.deltaTime;
             if (timeFire >= FireSpeed)
@@ -85,7 +85,7 @@ public class Tank : Player
         IsShield = false;
         GetComponent<BoxCollider2D>().enabled = true;
         mover.enabled = true;
-        mover.IsFrezze = false;
+        mover.IsFreeze = false;
         gameObject.SetActive(true);
         mover.InitMove(dir, currTankType, currTankLevel, typeControl, animController, Speed);
     }

@@ -48,7 +48,7 @@ public class TankManager : MonoBehaviour
     private int numEnemySpawned;
     private int score;
     private int[] kills = new int[4];
-    private bool isFrezze;
+    private bool isFreeze;
 
     public int TotalTankDie
     {
@@ -89,7 +89,7 @@ public class TankManager : MonoBehaviour
     public void ClearStage()
     {
         CancelInvoke();
-        isFrezze = false;
+        isFreeze = false;
         playerTank = null;
         poolsManager.TankPool.FreeAll();
         poolsManager.BulletPool.FreeAll();
@@ -141,7 +141,7 @@ public class TankManager : MonoBehaviour
         TankHPType tankType = level == TankType.ArmorTank ? TankHPType.TankR : TankHPType.TankW;
         Tank tank = SpawnTank(Player.TypeControl.AI, tankType, Team.Team2, level, spawner, Mover.Direct.IdleDown,
             numEnemySpawned % 7 == 4);
-        tank.GetComponent<Mover>().IsFrezze = isFrezze;
+        tank.GetComponent<Mover>().IsFreeze = isFreeze;
     }
 
     /// <summary>
@@ -197,9 +197,9 @@ public class TankManager : MonoBehaviour
                 Invoke("StopShield", timeItem);
                 break;
             case Item.ItemType.Clock:
-                SetFrezze(true);
-                CancelInvoke("StopFrezze");
-                Invoke("StopFrezze", timeItem);
+                SetFreeze(true);
+                CancelInvoke("StopFreeze");
+                Invoke("StopFreeze", timeItem);
                 break;
             case Item.ItemType.Star:
                 if (playerTank.currTankLevel < TankType.ArmorTank)
@@ -222,19 +222,19 @@ public class TankManager : MonoBehaviour
         playerTank.IsShield = false;
     }
 
-    void StopFrezze()
+    void StopFreeze()
     {
-        SetFrezze(false);
+        SetFreeze(false);
     }
 
-    void SetFrezze(bool value)
+    void SetFreeze(bool value)
     {
-        isFrezze = value;
+        isFreeze = value;
         foreach (Tank tank in FindObjectsOfType<Tank>())
         {
             if (tank.typeControl == Player.TypeControl.AI)
             {
-                tank.GetComponent<Mover>().IsFrezze = value;
+                tank.GetComponent<Mover>().IsFreeze = value;
             }
         }
     }

@@ -82,7 +82,7 @@ public class Session
     {
         Tank tank = Tanks.SpawnTank(global::Player.TypeControl.AI, red ? TankManager.TankHPType.TankR : TankManager.TankHPType.TankW,
             TankManager.Team.Team2, level, new PositionData(new Vector2(x, y)), facing, item);
-        tank.GetComponent<Mover>().IsFrezze = frozen;
+        tank.GetComponent<Mover>().IsFreeze = frozen;
         return tank;
     }
 }

@@ -123,7 +123,7 @@ public class TankTests
         Take(Item.ItemType.Helmet);
         Take(Item.ItemType.Clock);
         Take(Item.ItemType.Tank);
-        Assert.True(s.Player.IsShield && enemy.GetComponent<Mover>().IsFrezze);
+        Assert.True(s.Player.IsShield && enemy.GetComponent<Mover>().IsFreeze);
         Assert.Contains("Lives: 4", s.Screen());
         Assert.Empty(Object.FindObjectsOfType<Item>());
         Take(Item.ItemType.Star);
@@ -136,7 +136,7 @@ public class TankTests
         s.Run("fire", "wait 30", "fire", "wait 30", "fire", "wait 60");
         Assert.Equal(Map.CellMapType.ROAD, s.Map.GetCellMapType(new Vector2(9, 8))); // stone shot
         s.Run("wait 500");
-        Assert.False(s.Player.IsShield || enemy.GetComponent<Mover>().IsFrezze);
+        Assert.False(s.Player.IsShield || enemy.GetComponent<Mover>().IsFreeze);
     }
 
     [Fact]
