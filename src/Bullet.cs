@@ -39,7 +39,7 @@ public class Bullet : MonoBehaviour
 		GetComponent<BoxCollider2D>().enabled = true;
 	}
 
-	public void ShowExplotion(AnimatorProvider.AnimationType exploType)
+	public void ShowExplosion(AnimatorProvider.AnimationType exploType)
 	{
 		if (anim == null) return;
 
@@ -105,11 +105,11 @@ public class Bullet : MonoBehaviour
 				// hidden and gives its tank the fire back here.
 				if(Random.Range(0, 2) == 0)
 				{
-					ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
+					ShowExplosion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
 				}
 				else
 				{
-					collision.GetComponent<Bullet>().ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
+					collision.GetComponent<Bullet>().ShowExplosion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
 				}
 				collision.GetComponent<BoxCollider2D>().enabled = false;
 				Bullet other = collision.GetComponent<Bullet>();
@@ -122,7 +122,7 @@ public class Bullet : MonoBehaviour
 				break;
 			case "Cell":
 				collision.GetComponent<CellMap>().DestroyCell(tank.TypeBullet, direct);
-				ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
+				ShowExplosion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
 				if(tank.typeControl == Player.TypeControl.Player)
 				{
 					if(collision.GetComponent<CellMap>().CellType == Map.CellMapType.STONE)
@@ -144,7 +144,7 @@ public class Bullet : MonoBehaviour
                     // The sprite is hidden only while the target survives. A killed target
                     // presumably shows its own effect.
                     GetComponent<SpriteRenderer>().enabled = false;
-                    ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
+                    ShowExplosion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
                     if (tank.typeControl == Player.TypeControl.Player) 
 					{
 						SoundController.Instance.PlayExplosionN();
@@ -158,15 +158,15 @@ public class Bullet : MonoBehaviour
 				collision.gameObject.GetComponent<Tank>().DiscountHealth(tank.Damage);
 				if (collision.gameObject.GetComponent<Tank>().Health > 0)
                 {
-                    ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
+                    ShowExplosion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
 					SoundController.Instance.PlayShieldHit();
 				}
 				break;
 			case "Phoenix":
 				collision.gameObject.GetComponent<ToggleButton>().Toggle = true;
-				ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
+				ShowExplosion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
 				GameController.Instance.GameOver(false);
-				SoundController.Instance.PlayBOssDie();
+				SoundController.Instance.PlayBossDie();
 				SoundController.Instance.PlayGameOver();
 				break;
 			case "Boss":
@@ -174,7 +174,7 @@ public class Bullet : MonoBehaviour
 				break;
 			case "Border":
 				DelayStopBullet();
-				ShowExplotion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
+				ShowExplosion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
 				if(tank.typeControl == Player.TypeControl.Player)SoundController.Instance.PlayStoneHit();
 				break;
 			case "Item":

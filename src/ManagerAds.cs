@@ -18,12 +18,12 @@ public class ManagerAds : MonoBehaviour
         bannerView.LoadAd(new AdRequest.Builder().Build());
     }
 
-    public void ShowBaner()
+    public void ShowBanner()
     {
         bannerView.Show();
     }
 
-    public void HidenBanner()
+    public void HideBanner()
     {
         bannerView.Hide();
     }

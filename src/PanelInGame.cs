@@ -43,7 +43,7 @@ public class PanelInGame : MonoBehaviour
         }
         
 		if (ManagerAds.Ins != null) {
-			ManagerAds.Ins.HidenBanner ();
+			ManagerAds.Ins.HideBanner ();
 		}
     }
 

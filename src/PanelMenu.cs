@@ -11,7 +11,7 @@ public class PanelMenu : MonoBehaviour {
         Settings.SoundChangedListeners += Settings_SoundChangedListeners;
 		if (ManagerAds.Ins != null) {
 			// The banner shows on the menu, and PanelInGame hides it again.
-			ManagerAds.Ins.ShowBaner ();
+			ManagerAds.Ins.ShowBanner ();
 		}
     }
 

@@ -50,7 +50,7 @@ public class SoundController : MonoBehaviour
     public void PlaySteelHit() { Play("SteelHit"); }
     public void PlayShieldHit() { Play("ShieldHit"); }
     public void PlayExplosionN() { Play("ExplosionN"); }
-    public void PlayBOssDie() { Play("BossDie"); }
+    public void PlayBossDie() { Play("BossDie"); }
     public void PlayGameOver() { Play("GameOver"); }
     public void PlayShowItem() { Play("ShowItem"); }
     public void PlayPause() { Play("Pause"); }

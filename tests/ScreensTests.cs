@@ -134,7 +134,7 @@ public class ScreensTests
             if (!method.Name.StartsWith("Stop"))
             {
                 method.Invoke(sound, null);
-                string clip = method.Name == "Click" ? "Click" : method.Name == "PlayBOssDie" ? "BossDie" : method.Name.Substring(4);
+                string clip = method.Name == "Click" ? "Click" : method.Name.Substring(4);
                 Assert.Equal("sound: " + clip + "\n", s.Printed());
             }
         }
