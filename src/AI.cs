@@ -334,15 +334,15 @@ public class AI : MonoBehaviour
         
         // Each cast runs from the far point back toward the tank, so its first hit is the object
         // nearest the far end. The tank's own collider is skipped by the gameObject check below.
-        RaycastHit2D hitFont = Physics2D.Linecast(pos + dir, pos);
+        RaycastHit2D hitFront = Physics2D.Linecast(pos + dir, pos);
         RaycastHit2D headleft = Physics2D.Linecast(pos2 + dir, pos2);//headleft
         RaycastHit2D headRight = Physics2D.Linecast(pos1 + dir, pos1);//headRight
 
-        if (hitFont.collider != null)
+        if (hitFront.collider != null)
         {
-            if (hitFont.collider.tag == "Remote" || hitFont.collider.tag == "Player" || hitFont.collider.tag == "Phoenix")
+            if (hitFront.collider.tag == "Remote" || hitFront.collider.tag == "Player" || hitFront.collider.tag == "Phoenix")
             {    
-                if (hitFont.collider.gameObject != this.gameObject) 
+                if (hitFront.collider.gameObject != this.gameObject) 
                 {
                     return false; 
                 }

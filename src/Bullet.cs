@@ -25,9 +25,9 @@ public class Bullet : MonoBehaviour
 		get { return direct; }
 	}
 
-	public void InitBullet(float speed, Mover.Direct direct, Vector2 pos, TankManager.Team team, Tank parrent)
+	public void InitBullet(float speed, Mover.Direct direct, Vector2 pos, TankManager.Team team, Tank parent)
 	{
-		tank = parrent;
+		tank = parent;
 		Team = team;
 		this.speed = speed;
 		this.direct = direct;

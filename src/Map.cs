@@ -54,7 +54,7 @@ public class Map : MonoBehaviour
     private const int STONE_USELESS = 16;
 
     private int[,] map;
-    private int width, heigh;
+    private int width, height;
 
     private PositionData[] team1Pos;
     private PositionData[] team2Pos;
@@ -95,17 +95,17 @@ public class Map : MonoBehaviour
         poolsManager = FindObjectOfType<PoolsManager>();
     }
 
-	public void InitMap(int[,] data, int width, int heigh, PositionData[] team1Pos,
-        PositionData[] team2Pos, PositionData uselessPos)
+	public void InitMap(int[,] data, int width, int height, PositionData[] team1Pos,
+        PositionData[] team2Pos, PositionData phoenixPos)
     {
         this.map = data;
         this.width = width;
-        this.heigh = heigh;
+        this.height = height;
         Vector2 pos = Vector2.zero;
         brickUseless.Clear();
         // Rows are walked from the highest index down. pos.Set(j, i) puts the inner index in x, so
         // the grid is read as map[j, i].
-        for (int i = heigh - 1; i >= 0; i--)
+        for (int i = height - 1; i >= 0; i--)
         {
             for (int j = 0; j < width; j++)
             {
@@ -123,14 +123,14 @@ public class Map : MonoBehaviour
         }
         this.team1Pos = team1Pos;
         this.team2Pos = team2Pos;
-        this.phoenixPos = uselessPos;
-        // The base object is placed one cell right and one cell down from uselessPos.
-        Instantiate(PhoenixObject, uselessPos.Position + new Vector2(1, -1), Quaternion.identity);
+        this.phoenixPos = phoenixPos;
+        // The base object is placed one cell right and one cell down from phoenixPos.
+        Instantiate(PhoenixObject, phoenixPos.Position + new Vector2(1, -1), Quaternion.identity);
     }
 
     public CellMapType GetCellMapType(Vector2 pos)
     {
-        // map is indexed [x, y]; a position outside 0..width-1 or 0..heigh-1 throws
+        // map is indexed [x, y]; a position outside 0..width-1 or 0..height-1 throws
         // IndexOutOfRangeException, so callers must keep positions inside the grid.
         int type = map[(int)pos.x, (int)pos.y];
         CellMapType cellType = CellMapType.ROAD;
@@ -315,9 +315,9 @@ public class Map : MonoBehaviour
         switch (direct)
         {
             case Mover.Direct.MoveUp:
-                // The edge tests keep both checked cells inside the grid. With heigh 20, moving up
+                // The edge tests keep both checked cells inside the grid. With height 20, moving up
                 // is refused from y 17 upward, so the highest row read is 18 + 1 = 19.
-                if (currPos.y >= this.heigh - 3)
+                if (currPos.y >= this.height - 3)
                 {
                     return false;
                 }

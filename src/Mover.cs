@@ -19,7 +19,7 @@ public class Mover : MonoBehaviour
 
     private Direct moveDirect;
     private Vector2 vectorDir = Vector2.up;
-    private bool isIdie = true;
+    private bool isIdle = true;
     private bool isDoneStepMove = true;
 
     private Rigidbody2D rb2D;
@@ -124,7 +124,7 @@ public class Mover : MonoBehaviour
         if ((stickY != 0 || stickX != 0)
             && typeControl == Player.TypeControl.Player && CheckCurrDir(askedDir))
         {
-            isIdie = false;
+            isIdle = false;
             // A new coroutine is started every frame the stick is held; each one either begins a
             // step or advances the current one by a frame.
             StartCoroutine(Move(joystick));
@@ -138,9 +138,9 @@ public class Mover : MonoBehaviour
                 SoundController.Instance.StopMusicBG();
             }
         }
-        else if (!isIdie && isDoneStepMove)
+        else if (!isIdle && isDoneStepMove)
         {
-            isIdie = true;
+            isIdle = true;
 
             switch (moveDirect)
             {
@@ -187,9 +187,9 @@ public class Mover : MonoBehaviour
         // the switch then overrides it with the idle clip.
         InitAnimTank(tankType, level);
         isDoneStepMove = true;
-        // isIdie starts false so the first frame without input runs the idle branch and plays the
+        // isIdle starts false so the first frame without input runs the idle branch and plays the
         // matching idle clip.
-        isIdie = false;
+        isIdle = false;
         isMoveOutSpawner = false;
 
         switch (dir)
@@ -530,7 +530,7 @@ public class Mover : MonoBehaviour
         // Target cell is the position rounded away from or toward zero depending on direction and
         // sign, so it always lies ahead: moving up from y = 2.1 gives 3, moving up from y = -2.1
         // gives -2.
-        Vector3 targetPosition = CeilPosition(transform.position, DetectCeilOrPloor());
+        Vector3 targetPosition = CeilPosition(transform.position, DetectCeilOrFloor());
 
         transform.position = Vector3.MoveTowards(transform.position, targetPosition, Time.deltaTime * currSpeed);
        
@@ -546,7 +546,7 @@ public class Mover : MonoBehaviour
     /// True means round away from zero. Moving up at y &gt;= 0, or down at y &lt; 0, moves away
     /// from zero, so the next cell is the rounded-up magnitude; the other cases round toward zero.
     /// </summary>
-    private bool DetectCeilOrPloor()
+    private bool DetectCeilOrFloor()
     {
         bool isCeil = true;
 

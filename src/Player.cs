@@ -36,15 +36,15 @@ public class Player : MonoBehaviour
     private bool isItem;
     private bool isShield;
 
-    public void InitInfo(TypeControl typeCotrl, TankManager.TankHPType tankType, TankManager.Team team, TankManager.TankType level, bool haveItem)
+    public void InitInfo(TypeControl typeControl, TankManager.TankHPType tankType, TankManager.Team team, TankManager.TankType level, bool haveItem)
     {
-        typeControl = typeCotrl;
+        this.typeControl = typeControl;
         currTeam = team;
         currTankType = tankType;
         currTankLevel = level;
         isItem = haveItem;
 
-        if (typeCotrl == TypeControl.Player)
+        if (typeControl == TypeControl.Player)
         {
             // The tag decides how other tanks see this one; CheckCurrDir in Mover blocks on both
             // tags.
