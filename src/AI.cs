@@ -186,27 +186,27 @@ public class AI : MonoBehaviour
 			{
 				if (validDir[i] == Mover.Direct.MoveUp)
 	            {
-	                int axe = Random.Range(1, 101);
-	                if(axe < 20)
-	                    listDir += ":U-" + axe;
+	                int roll = Random.Range(1, 101);
+	                if(roll < 20)
+	                    listDir += ":U-" + roll;
 	            }
 	            if (validDir[i] == Mover.Direct.MoveDown)
 	            {
-	                int axe = Random.Range(1, 101);
-	                if(axe < 60)
-	                    listDir += ":D-" + axe;
+	                int roll = Random.Range(1, 101);
+	                if(roll < 60)
+	                    listDir += ":D-" + roll;
 	            }
 	            if (validDir[i] == Mover.Direct.MoveLeft)
 	            {
-	                int axe = Random.Range(1, 101);
-	                if(axe < 40)
-	                    listDir += ":L-" + axe;
+	                int roll = Random.Range(1, 101);
+	                if(roll < 40)
+	                    listDir += ":L-" + roll;
 	            }
 	            if (validDir[i] == Mover.Direct.MoveRight)
 	            {
-	                int axe = Random.Range(1, 101);
-	                if(axe < 40)
-	                    listDir += ":R-" + axe;
+	                int roll = Random.Range(1, 101);
+	                if(roll < 40)
+	                    listDir += ":R-" + roll;
 	            }
 			}
 
@@ -215,26 +215,26 @@ public class AI : MonoBehaviour
 	        if (listDir == string.Empty)
 	        {
 	            // If no direction passed its roll, one of the free ones is taken with equal odds.
-	            int aa = Random.Range(0, validDir.Count);
-	            curr = validDir[aa];
+	            int index = Random.Range(0, validDir.Count);
+	            curr = validDir[index];
 	        }
 	        else
 	        {
-	            // The string starts with ':', so ddd[0] is empty and the entries start at index 1.
-	            string[] ddd = listDir.Split(':');
-	            if (ddd.Length >= 2)
+	            // The string starts with ':', so entries[0] is empty and the entries start at index 1.
+	            string[] entries = listDir.Split(':');
+	            if (entries.Length >= 2)
 	            {
-	                int maxDirIndex = int.Parse(ddd[1].Split('-')[1]);
+	                int maxRoll = int.Parse(entries[1].Split('-')[1]);
 	                int dirIndex = 1;
-	                for (int i = 2; i < ddd.Length; i++)
+	                for (int i = 2; i < entries.Length; i++)
 	                {
-	                    if (int.Parse(ddd[i].Split('-')[1]) > maxDirIndex)
+	                    if (int.Parse(entries[i].Split('-')[1]) > maxRoll)
 	                    {
-	                        maxDirIndex = int.Parse(ddd[i].Split('-')[1]);
+	                        maxRoll = int.Parse(entries[i].Split('-')[1]);
 	                        dirIndex = i;
 	                    }
 	                }
-	                switch (ddd[dirIndex].Split('-')[0].Trim())
+	                switch (entries[dirIndex].Split('-')[0].Trim())
 	                {
 	                    case "U":
 	                        curr = Mover.Direct.MoveUp;
@@ -285,9 +285,9 @@ public class AI : MonoBehaviour
 		}
 
 
-		int a = Random.Range(1, 101);
+		int roll = Random.Range(1, 101);
 		// Range(1, 101) never returns below 1, so this branch is never taken.
-		if(a < 1)
+		if(roll < 1)
 		{
 			return true;
 		}

@@ -114,7 +114,7 @@ public class Bullet : MonoBehaviour
 				collision.GetComponent<BoxCollider2D>().enabled = false;
 				Bullet other = collision.GetComponent<Bullet>();
 				other.tank.canFire = true;
-				other.tank.CountHitGreet--;
+				other.tank.CountBulletFlying--;
 				other.Invoke("DelayStopBullet", .02f);
 				other.Invoke("HideBullet", .1f);
 				if(tank.typeControl == Player.TypeControl.Player)
@@ -186,7 +186,7 @@ public class Bullet : MonoBehaviour
 		// Every handled hit gives the firing tank its fire back, stops the shot after 0.02 seconds
 		// and hides it after 0.1 seconds, so the blast animation can start.
 		tank.canFire = true;
-		tank.CountHitGreet--;
+		tank.CountBulletFlying--;
 		Invoke("DelayStopBullet", .02f);
 		Invoke("HideBullet", .1f);
 	}

@@ -653,17 +653,17 @@ public class Mover : MonoBehaviour
     {
         Vector2 currPos = transform.position;
 
-        Vector2 midDir = (dir == Vector2.left || dir == Vector2.right) ? new Vector2(currPos.x, currPos.y + 0.6f) : new Vector2(currPos.x + 0.6f, currPos.y);
-        Vector2 minDir = (dir == Vector2.left || dir == Vector2.right) ? new Vector2(currPos.x, currPos.y - 0.6f) : new Vector2(currPos.x - 0.6f, currPos.y);
+        Vector2 maxPos = (dir == Vector2.left || dir == Vector2.right) ? new Vector2(currPos.x, currPos.y + 0.6f) : new Vector2(currPos.x + 0.6f, currPos.y);
+        Vector2 minPos = (dir == Vector2.left || dir == Vector2.right) ? new Vector2(currPos.x, currPos.y - 0.6f) : new Vector2(currPos.x - 0.6f, currPos.y);
         dir += new Vector2(dir.x * 0.6f, dir.y * 0.6f);
 
         Debug.DrawLine(currPos + dir, currPos, Color.red);
-        Debug.DrawLine(midDir + dir, midDir, Color.green);
-        Debug.DrawLine(minDir + dir, minDir, Color.green);
+        Debug.DrawLine(maxPos + dir, maxPos, Color.green);
+        Debug.DrawLine(minPos + dir, minPos, Color.green);
 
         RaycastHit2D hit = Physics2D.Linecast(currPos + dir, currPos);
-        RaycastHit2D hitMin = Physics2D.Linecast(minDir + dir, minDir);
-        RaycastHit2D hitMid = Physics2D.Linecast(midDir + dir, midDir);
+        RaycastHit2D hitMin = Physics2D.Linecast(minPos + dir, minPos);
+        RaycastHit2D hitMax = Physics2D.Linecast(maxPos + dir, maxPos);
 
         if (hit.collider != null)
         {
@@ -687,11 +687,11 @@ public class Mover : MonoBehaviour
             }
         }
 
-        if (hitMid.collider != null)
+        if (hitMax.collider != null)
         {
-            if (hitMid.collider.tag == "Remote" || hitMid.collider.tag == "Player" || hitMid.collider.tag == "Phoenix")
+            if (hitMax.collider.tag == "Remote" || hitMax.collider.tag == "Player" || hitMax.collider.tag == "Phoenix")
             {
-                if (hitMid.collider.gameObject != gameObject)
+                if (hitMax.collider.gameObject != gameObject)
                 {
                     return false;
                 }

@@ -25,7 +25,7 @@ public class Tank : Player
     /// <summary>
     /// Shots of this tank still flying.
     /// </summary>
-    [HideInInspector] public int CountHitGreet;
+    [HideInInspector] public int CountBulletFlying;
 
     private Mover mover;
     private TankManager tankManager;
@@ -80,7 +80,7 @@ public class Tank : Player
         currPosSpawn = pos;
         transform.position = pos.Position;
         canFire = true;
-        CountHitGreet = 0;
+        CountBulletFlying = 0;
         timeFire = 0f;
         IsShield = false;
         GetComponent<BoxCollider2D>().enabled = true;
@@ -100,7 +100,7 @@ public class Tank : Player
             return;
         }
         canFire = false;
-        CountHitGreet++;
+        CountBulletFlying++;
         Vector2 front = mover.ConvertDir(mover.CurrentDirect);
         Bullet bullet = poolsManager.BulletPool.Obtain().GetComponent<Bullet>();
         bullet.InitBullet(BulletSpeed, mover.CurrentDirect, (Vector2)transform.position + front, currTeam, this);
