@@ -15,7 +15,7 @@ public class Bullet : MonoBehaviour
     private const string AnimBulletSmall = "Explosion_Bullet_Small";
 	public Sprite[] spritesBullet;
 	private float speed = 1f;
-	private TankManager.Team Team;
+	private TankManager.Team team;
 	private Mover.Direct direct;
 	private Rigidbody2D rb2D;
 	private Tank tank;
@@ -28,7 +28,7 @@ public class Bullet : MonoBehaviour
 	public void InitBullet(float speed, Mover.Direct direct, Vector2 pos, TankManager.Team team, Tank parent)
 	{
 		tank = parent;
-		Team = team;
+		this.team = team;
 		this.speed = speed;
 		this.direct = direct;
 		transform.position = pos;
@@ -97,7 +97,7 @@ public class Bullet : MonoBehaviour
 			case "Bullet":
 				
 				// Shots of the same team pass through each other with no stop or fire reset.
-				if(collision.gameObject.GetComponent<Bullet>().Team == Team)
+				if(collision.gameObject.GetComponent<Bullet>().team == team)
 					return;
 
 				// Only one of the two shots, chosen at random, shows the blast, and the other
@@ -135,7 +135,7 @@ public class Bullet : MonoBehaviour
 				break;
 			case "Player":
 				// Friendly hits return before the shared cleanup, so the shot keeps flying.
-				if(collision.gameObject.GetComponent<Tank>().currTeam == Team)
+				if(collision.gameObject.GetComponent<Tank>().currTeam == team)
 					return;
                 
 				collision.gameObject.GetComponent<Tank>().DiscountHealth(tank.Damage);
@@ -152,7 +152,7 @@ public class Bullet : MonoBehaviour
                 }
 				break;
 			case "Remote":
-				if(collision.gameObject.GetComponent<Tank>().currTeam == Team)
+				if(collision.gameObject.GetComponent<Tank>().currTeam == team)
 					return;
 
 				collision.gameObject.GetComponent<Tank>().DiscountHealth(tank.Damage);

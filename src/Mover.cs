@@ -23,7 +23,7 @@ public class Mover : MonoBehaviour
     private bool isDoneStepMove = true;
 
     private Rigidbody2D rb2D;
-    private ETCJoystick ectJoystick;
+    private ETCJoystick etcJoystick;
     private Animator animator;
     private MapManager mapManager;
 
@@ -64,7 +64,7 @@ public class Mover : MonoBehaviour
     private void Awake()
     {
         rb2D = GetComponent<Rigidbody2D>();
-        ectJoystick = FindObjectOfType<ETCJoystick>();
+        etcJoystick = FindObjectOfType<ETCJoystick>();
         animator = transform.GetChild(1).GetComponent<Animator>();
         mapManager = FindObjectOfType<MapManager>();
         ai = GetComponent<AI>();

@@ -69,10 +69,10 @@ public class PanelInGame : MonoBehaviour
         // GetChild throws if the index is outside the child count.
         listEnemy.GetChild(TankManager.TOTAL_ENEMY - tankManager.TotalTankDie).gameObject.SetActive(false);
     }
-    public void Setup(int LifeOfPlayer, int NumStage)
+    public void Setup(int lifeOfPlayer, int numStage)
     {
-        txtLifeOfPlayer.text =string.Empty+ LifeOfPlayer;
-        txtNumStage.text = string.Empty + NumStage;
+        txtLifeOfPlayer.text =string.Empty+ lifeOfPlayer;
+        txtNumStage.text = string.Empty + numStage;
         StartCoroutine(EffectShowEnemyCount());
     }
 
