@@ -112,11 +112,7 @@ public class Bullet : MonoBehaviour
 					collision.GetComponent<Bullet>().ShowExplosion(AnimatorProvider.AnimationType.EXPLOSION_SMALL);
 				}
 				collision.GetComponent<BoxCollider2D>().enabled = false;
-				Bullet other = collision.GetComponent<Bullet>();
-				other.tank.canFire = true;
-				other.tank.CountBulletFlying--;
-				other.Invoke("DelayStopBullet", .02f);
-				other.Invoke("HideBullet", .1f);
+				collision.GetComponent<Bullet>().EndShot();
 				if(tank.typeControl == Player.TypeControl.Player)
 					SoundController.Instance.PlayBrickHit();
 				break;
@@ -183,8 +179,15 @@ public class Bullet : MonoBehaviour
 			default:
 				break;
 		}
-		// Every handled hit gives the firing tank its fire back, stops the shot after 0.02 seconds
-		// and hides it after 0.1 seconds, so the blast animation can start.
+		EndShot();
+	}
+
+	/// <summary>
+	/// Every handled hit gives the firing tank its fire back, stops the shot after 0.02 seconds
+	/// and hides it after 0.1 seconds, so the blast animation can start.
+	/// </summary>
+	private void EndShot()
+	{
 		tank.canFire = true;
 		tank.CountBulletFlying--;
 		Invoke("DelayStopBullet", .02f);
