@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Loads a stage's level file into the scene's Map, after clearing the stage before it.
+/// Loads a stage's level file into the scene's Map; the game clears the stage before it first.
 /// A level file, Resources/Levels/N.txt, holds 26 rows of 26 stored cell codes (Map's constants),
 /// top row first and x from 0, then a line "player x y", one "enemy x y" a spawner, and
 /// "base x y" for the base's top-left cell.
@@ -33,7 +33,6 @@ public class MapManager : MonoBehaviour
 
     public void LoadMap(int stage)
     {
-        ClearMap();
         string[] lines = Resources.Load<TextAsset>(LEVEL_PATH + stage).text.Split('\n');
         int[,] data = new int[MAP_SIZE, MAP_SIZE];
         for (int row = 0; row < MAP_SIZE; row++)
